@@ -1,0 +1,22 @@
+using _Project.Develop.Runtime.Utilities.ConfigsManagement;
+
+namespace _Project.Develop.Runtime.Utilities.DataManagement.DataProviders
+{
+    public class PlayerDataProvider : DataProvider<PlayerData>
+    {
+        private readonly ConfigsProviderService _configsProviderService;
+
+        public PlayerDataProvider(ISaveLoadService saveLoadSerivce, ConfigsProviderService configsProviderService) : base(saveLoadSerivce)
+        {
+            _configsProviderService = configsProviderService;
+        }
+
+        /// <summary>
+        /// Starting data is a new PlayerData with default field values, built fresh on each call.
+        /// </summary>
+        protected override PlayerData GetOriginData()
+        {
+            return new PlayerData();
+        }       
+    }
+}
