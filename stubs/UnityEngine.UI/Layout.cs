@@ -1,0 +1,28 @@
+// Stand-in for Unity (not Unity's code): UnityEngine.UI layout components and LayoutRebuilder, written from the game's callers.
+namespace UnityEngine.UI
+{
+    /// <summary>Plain holder: children are not arranged by the stand-in.</summary>
+    public class VerticalLayoutGroup : MonoBehaviour
+    {
+        public RectOffset padding = new RectOffset();
+        public float spacing;
+        public bool childControlWidth = true;
+        public bool childControlHeight = true;
+        public bool childForceExpandWidth = true;
+        public bool childForceExpandHeight = true;
+    }
+
+    /// <summary>Plain holder.</summary>
+    public class LayoutElement : MonoBehaviour
+    {
+        public float preferredHeight = -1f;
+    }
+
+    public static class LayoutRebuilder
+    {
+        /// <summary>No layout pass exists, so there is nothing to rebuild.</summary>
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
+        {
+        }
+    }
+}

@@ -1,0 +1,120 @@
+// Stand-in for Unity (not Unity's code): the attributes, Cursor, Debug, QualitySettings, Screen, enums and MissingReferenceException, written from the game's callers.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public sealed class HeaderAttribute : Attribute
+    {
+        public HeaderAttribute(string header)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TextAreaAttribute : Attribute
+    {
+        public TextAreaAttribute()
+        {
+        }
+
+        public TextAreaAttribute(int minLines, int maxLines)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string fileName { get; set; }
+        public string menuName { get; set; }
+    }
+
+    /// <summary>AddComponent adds the listed types first when the object has none of them.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal readonly Type[] Types;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            Types = new[] { requiredComponent };
+        }
+    }
+
+    public enum Space
+    {
+        World,
+        Self
+    }
+
+    public enum FindObjectsInactive
+    {
+        Exclude,
+        Include
+    }
+
+    public enum FindObjectsSortMode
+    {
+        None,
+        InstanceID
+    }
+
+    public enum CursorLockMode
+    {
+        None,
+        Locked,
+        Confined
+    }
+
+    public static class Cursor
+    {
+        public static CursorLockMode lockState { get; set; }
+        public static bool visible { get; set; } = true;
+    }
+
+    public static class QualitySettings
+    {
+        public static int vSyncCount { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; internal set; } = 1920;
+        public static int height { get; internal set; } = 1080;
+    }
+
+    /// <summary>Messages go to standard error; errors are also kept in Host.Errors.</summary>
+    public static class Debug
+    {
+        public static void Log(object message) => Console.Error.WriteLine(message);
+
+        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+            Host.AddError(message?.ToString());
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+}

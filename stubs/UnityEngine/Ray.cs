@@ -1,0 +1,22 @@
+// Stand-in for Unity (not Unity's code): UnityEngine.Ray, written from the game's callers.
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        private Vector3 _direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            _direction = direction.normalized;
+        }
+
+        public Vector3 origin { get; set; }
+
+        public Vector3 direction
+        {
+            get => _direction;
+            set => _direction = value.normalized;
+        }
+    }
+}
