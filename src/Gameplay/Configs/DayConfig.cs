@@ -31,8 +31,8 @@ namespace _Project.Develop.Runtime.Gameplay.Configs
                     continue;
 
                 mails.Add(new ComputerMailMessage(
-                    mailConfig.MailTitle,
                     mailConfig.MailAddress,
+                    mailConfig.MailTitle,
                     mailConfig.MailContext,
                     mailConfig.UseReaderPanelWithButton));
             }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace _Project.Develop.Runtime.Gameplay.Movements
+{
+    public interface ITransform
+    {
+        Transform BodyTransform { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace _Project.Develop.Runtime.Utilities.AudioManagement
+{
+    public enum AudioType
+    {
+        Sound,
+        Music
+    }
+}

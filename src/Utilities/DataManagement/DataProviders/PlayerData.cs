@@ -1,0 +1,6 @@
+namespace _Project.Develop.Runtime.Utilities.DataManagement.DataProviders
+{
+    public class PlayerData : ISaveData
+    {
+    }
+}
