@@ -20,10 +20,9 @@ namespace UnityEngine.Events
     {
         private readonly List<(Object Target, string Method)> _persistentCalls = new();
 
-        /// <summary>Used by the asset loader.</summary>
         internal void AddPersistentCall(Object target, string method) => _persistentCalls.Add((target, method));
 
-        /// <summary>A fresh event of the same type with the persistent calls only, their targets remapped.</summary>
+        /// <summary>For Instantiate: the persistent calls only, targets remapped.</summary>
         internal UnityEventBase CloneRemapped(Func<Object, Object> remap)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
@@ -33,7 +32,7 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        /// <summary>Runs each persistent call whose target is alive; a method with a parameter gets the event's argument.</summary>
+        /// <summary>Calls whose target is alive; a method with a parameter gets the event's argument.</summary>
         protected void InvokePersistent(object[] arguments)
         {
             foreach ((Object target, string name) in _persistentCalls.ToArray())

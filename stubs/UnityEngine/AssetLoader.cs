@@ -1,7 +1,8 @@
 // Stand-in for Unity (not Unity's code): the loader of Resources assets and scenes from the stand-in's JSON format, written for the game's callers.
 //
 // Asset format (JSON; // comments and trailing commas allowed)
-// - Resources.Load("A/B") reads <Host.ResourcesPath>/A/B.json; scene "Name" is <Host.ScenesPath>/Name.json.
+// - Resources.Load("A/B") reads <Host.ResourcesPath>/A/B.json once (later loads give the same asset);
+//   scene "Name" is <Host.ScenesPath>/Name.json.
 // - A data asset (ScriptableObject, or any other non-component Object type):
 //     { "$type": "HeroConfig", "MoveSpeed": 3, "SpawnPosition": [0, 1, 0], ... }   (its name is the file name)
 // - A prefab: one node. A scene: { "roots": [ node, ... ] }.
@@ -9,12 +10,12 @@
 //     "position": [x, y, z] (local, default 0), "euler": [x, y, z] (local, degrees, Unity's Z-X-Y order),
 //     "rect": { "anchorMin": [.5, .5], "anchorMax": [.5, .5], "pivot": [.5, .5], "sizeDelta": [100, 100],
 //               "anchoredPosition": [0, 0] }   (present => the transform is a RectTransform; the values shown
-//               are the defaults of a missing key),
+//               are the defaults of a missing key; "offsetMin"/"offsetMax" may be given too, after those),
 //     "components": [ { "$type": "Camera", "<member>": value, ... } ], "children": [ node, ... ] }
 //   A component listed for a type that RequireComponent already added fills that one in instead of adding
 //   a second. "enabled": false disables a Behaviour.
 // - Members, by name: serialized fields (public or [SerializeField]; a [field: SerializeField] property by
-//   its property name) or else a public settable property (stand-in types: "enabled", "name", "text"...).
+//   its property name) or else a public settable property (such as "enabled", or "name" of an inline asset).
 // - Values: numbers, strings, bools, null; enums by name ("Holdable"); vectors, quaternions and colors as
 //   arrays of their components ([x, y], [x, y, z], [x, y, z, w], [r, g, b, a]); arrays and List<T> as JSON
 //   arrays; a [Serializable] class or struct as a JSON object of its members (no "$type").
@@ -169,12 +170,19 @@ namespace UnityEngine
             {
                 FieldInfo field = target is RectTransform ? type.GetField(member.Name) : Serialized.Find(type, member.Name);
                 PropertyInfo property = type.GetProperty(member.Name, BindingFlags.Instance | BindingFlags.Public);
-                if (field != null)
-                    field.SetValue(target, Convert(field.FieldType, member.Value, field.GetValue(target)));
-                else if (property?.SetMethod?.IsPublic == true)
-                    property.SetValue(target, Convert(property.PropertyType, member.Value, null));
-                else
-                    throw Error(type.Name + " has no serialized member " + member.Name);
+                try
+                {
+                    if (field != null)
+                        field.SetValue(target, Convert(field.FieldType, member.Value, field.GetValue(target)));
+                    else if (property?.SetMethod?.IsPublic == true)
+                        property.SetValue(target, Convert(property.PropertyType, member.Value, null));
+                    else
+                        throw Error(type.Name + " has no serialized member " + member.Name);
+                }
+                catch (Exception exception) when (exception is not InvalidDataException)
+                {
+                    throw Error(type.Name + "." + member.Name + ": " + exception.Message);
+                }
             }
         }
 

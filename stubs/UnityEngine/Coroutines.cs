@@ -58,7 +58,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Host-internal: resumes, once, every routine whose wait is over (those started meanwhile wait).</summary>
+        /// <summary>Resumes, once, every routine whose wait is over; those started meanwhile wait.</summary>
         internal static void StepAll()
         {
             foreach (Coroutine coroutine in s_running.ToArray())

@@ -12,10 +12,9 @@ namespace UnityEngine
     /// </summary>
     public sealed class GameObject : Object
     {
-        /// <summary>Live objects in creation order.</summary>
         internal static readonly List<GameObject> Live = new();
 
-        /// <summary>Greater than zero while the loader or Instantiate builds objects that are not live yet.</summary>
+        // Above zero while the loader or Instantiate builds objects that are not live yet.
         internal static int BuildDepth;
 
         internal readonly List<Component> Components = new();
@@ -37,6 +36,7 @@ namespace UnityEngine
             {
                 IsLive = true;
                 Live.Add(this);
+                Lifecycle.Register(transform);
             }
         }
 
@@ -98,7 +98,7 @@ namespace UnityEngine
             return component;
         }
 
-        /// <summary>Adding a RectTransform turns the object's Transform into one, keeping its place and pose.</summary>
+        /// <summary>Adding a RectTransform turns the Transform into one, keeping its place and pose.</summary>
         private RectTransform ReplaceTransform()
         {
             Transform old = transform;

@@ -89,7 +89,7 @@ namespace UnityEngine
         public static int height { get; internal set; } = 1080;
     }
 
-    /// <summary>Messages go to standard error; errors are also kept in Host.Errors.</summary>
+    /// <summary>To standard error; errors are also kept in Host.Errors.</summary>
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         private string _name = "";
 
-        /// <summary>Set once the object is really destroyed; from then on it compares equal to null.</summary>
+        // Set once the object is really destroyed: from then on it compares equal to null.
         internal bool IsDestroyed;
 
         public virtual string name
@@ -87,7 +87,7 @@ namespace UnityEngine
         public static T FindAnyObjectByType<T>(FindObjectsInactive findObjectsInactive) where T : Object =>
             FindFirstObjectByType<T>(findObjectsInactive);
 
-        /// <summary>Components of live (scene) objects only, in creation order; assets are never found.</summary>
+        /// <summary>Components of live objects only, in creation order; assets are never found.</summary>
         private static List<T> Find<T>(FindObjectsInactive inactive) where T : Object
         {
             var found = new List<T>();
@@ -101,9 +101,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the original's hierarchy (or a ScriptableObject) with its serialized state; references to
-        /// objects inside the copied hierarchy point at their copies. The copy goes live (Awake, OnEnable)
-        /// unless it was put under an asset.
+        /// Copies the hierarchy (or a ScriptableObject) with its serialized state, references inside it pointing
+        /// at the copies. The copy goes live (Awake, OnEnable) unless put under an asset.
         /// </summary>
         private static T Clone<T>(T original, Transform parent, bool worldPositionStays, (Vector3, Quaternion)? pose)
             where T : Object

@@ -4,7 +4,7 @@ namespace UnityEngine
     /// <summary>Assets from JSON files under Host.ResourcesPath (see AssetLoader); a prefab stays an asset.</summary>
     public static class Resources
     {
-        /// <summary>Null when there is no file or the asset is not a T (a prefab gives its root or a component on it).</summary>
+        /// <summary>Null when there is no file or no T (a prefab gives its root or a component on it).</summary>
         public static T Load<T>(string path) where T : Object
         {
             Object asset = AssetLoader.LoadResource(path);

@@ -83,7 +83,7 @@ namespace UnityEngine
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 
-        /// <summary>Keeps the world pose when worldPositionStays, else the local one; may send (de)activation messages.</summary>
+        /// <summary>Keeps the world pose when worldPositionStays, else the local one.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (parent == _parent)
@@ -107,7 +107,6 @@ namespace UnityEngine
             _parent = null;
         }
 
-        /// <summary>Copies the local pose (and a RectTransform's geometry) of another transform.</summary>
         internal virtual void CopyPoseFrom(Transform other)
         {
             _localPosition = other._localPosition;
