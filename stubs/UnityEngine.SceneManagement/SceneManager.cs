@@ -49,6 +49,8 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        internal static void CancelPending() => s_pending.Clear();
+
         private static string ScenePath(string sceneName) => Path.Combine(Host.ScenesPath, sceneName + ".json");
     }
 }

@@ -52,6 +52,18 @@ namespace UnityEngine
         /// Host: the live root GameObjects (the loaded scene's and those kept by DontDestroyOnLoad), oldest first.
         public static List<GameObject> GetRootGameObjects() => GameObject.Live.FindAll(gameObject => gameObject.transform.parent == null);
 
+        /// Host: ends the game that runs, so that another can start in the same process: every live object
+        /// is destroyed at once, pending scene loads and the logged errors are dropped.
+        public static void Reset()
+        {
+            foreach (GameObject root in GetRootGameObjects())
+                Lifecycle.DestroyNow(root);
+
+            SceneManager.CancelPending();
+            ActiveSceneName = null;
+            s_errors.Clear();
+        }
+
         internal static void OnSceneLoaded(string sceneName) => ActiveSceneName = sceneName;
 
         internal static void AddError(string message) => s_errors.Add(message);
