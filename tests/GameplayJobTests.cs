@@ -181,6 +181,24 @@ namespace Tests
         }
 
         [Fact]
+        public void TheResidentsIdleClipPlaysAndLoops()
+        {
+            Animator animator = GameSession.Find<_Project.Develop.Runtime.Gameplay.Interactions.InteractableObject.Npc.AnimatorClipAutoPlayer>().GetComponent<Animator>();
+            double previous = animator.PlayingClipTime;
+            int wraps = 0;
+            for (int frame = 0; frame < 300; frame++)
+            {
+                _session.Host.Frames(1);
+                Assert.True(animator.PlayingClipTime < 2.02);
+                wraps += animator.PlayingClipTime < previous ? 1 : 0;
+                previous = animator.PlayingClipTime;
+            }
+
+            Assert.Equal("resident_idle", animator.PlayingClip.name);
+            Assert.InRange(wraps, 2, 3);
+        }
+
+        [Fact]
         public void BlinkingLampBurstsAndRestsInItsStartState()
         {
             Light lamp = Named("BlinkingLamp").GetComponent<Light>();

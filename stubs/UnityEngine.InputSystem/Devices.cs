@@ -123,10 +123,5 @@ namespace UnityEngine.InputSystem
             Keyboard.current.BeginFrame();
             Mouse.current.BeginFrame();
         }
-
-        /// <summary>Host-internal: called by Host.Step at the end of the frame; the state needs nothing then.</summary>
-        public static void EndFrame()
-        {
-        }
     }
 }

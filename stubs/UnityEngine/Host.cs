@@ -46,7 +46,6 @@ namespace UnityEngine
             Lifecycle.RunFrameMessage(Lifecycle.LateUpdate);
             SceneManager.ProcessPending();
             Lifecycle.FlushDestroyQueue();
-            InputSystemState.EndFrame();
         }
 
         /// Host: the live root GameObjects (the loaded scene's and those kept by DontDestroyOnLoad), oldest first.

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random _random = new System.Random();
+        private static readonly System.Random _random = new System.Random();
 
         /// <summary>A value in [min, max], both ends included.</summary>
         public static float Range(float min, float max)
@@ -14,8 +14,5 @@ namespace UnityEngine
 
         /// <summary>A value in [min, max), max excluded; min when max is not above it.</summary>
         public static int Range(int min, int max) => max > min ? _random.Next(min, max) : min;
-
-        /// <summary>Host: makes the sequence repeatable.</summary>
-        public static void InitState(int seed) => _random = new System.Random(seed);
     }
 }
