@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public Vector3 center;
         public float height = 2f;
-        public float radius = 0.5f;
 
         /// <summary>True when the last Move went down and ended on a box collider.</summary>
         public bool isGrounded { get; private set; }

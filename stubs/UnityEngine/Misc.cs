@@ -92,8 +92,6 @@ namespace UnityEngine
     /// <summary>To standard error; errors are also kept in Host.Errors.</summary>
     public static class Debug
     {
-        public static void Log(object message) => Console.Error.WriteLine(message);
-
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 
         public static void LogError(object message)

@@ -68,9 +68,7 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => _children[index];
 
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
+        private void SetSiblingIndex(int index)
         {
             if (_parent == null)
                 return;
