@@ -101,7 +101,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the hierarchy (or a ScriptableObject) with its serialized state, references inside it pointing
+        /// Copies the hierarchy with its serialized state, references inside it pointing
         /// at the copies. The copy goes live (Awake, OnEnable) unless put under an asset.
         /// </summary>
         private static T Clone<T>(T original, Transform parent, bool worldPositionStays, (Vector3, Quaternion)? pose)
@@ -111,14 +111,6 @@ namespace UnityEngine
                 throw new ArgumentException("The Object you want to instantiate is null.");
 
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            if (original is ScriptableObject)
-            {
-                var copy = (Object)Serialized.Create(original.GetType());
-                Serialized.CopyFields(original, copy, map);
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
-
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var pairs = new List<(Component From, Component To)>();
             GameObject root;
