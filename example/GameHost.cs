@@ -27,7 +27,7 @@ namespace Example
         };
 
         private readonly TextWriter _output;
-        private string _sceneName;
+        private int _sceneLoadCount;
         private string _screen = "";
 
         public GameHost(string root, string saveFolder, TextWriter output)
@@ -138,10 +138,10 @@ namespace Example
 
         private void Report()
         {
-            if (Host.ActiveSceneName != _sceneName)
+            if (Host.SceneLoadCount != _sceneLoadCount)
             {
-                _sceneName = Host.ActiveSceneName;
-                _output.WriteLine($"== scene {_sceneName}");
+                _sceneLoadCount = Host.SceneLoadCount;
+                _output.WriteLine($"== scene {Host.ActiveSceneName}");
             }
 
             string screen = string.Join("\n", VisibleTexts().Select(text => "   " + text));

@@ -21,6 +21,9 @@ namespace UnityEngine
         /// Host: the name of the last scene loaded (null before the first).
         public static string ActiveSceneName { get; private set; }
 
+        /// Host: how many scenes have been loaded, so a scene loaded again can be told from the one before.
+        public static int SceneLoadCount { get; private set; }
+
         /// Host: errors logged so far (Debug.LogError, and exceptions thrown by messages and coroutines, which are logged and skipped as Unity does).
         public static IReadOnlyList<string> Errors => s_errors;
 
@@ -63,7 +66,11 @@ namespace UnityEngine
             s_errors.Clear();
         }
 
-        internal static void OnSceneLoaded(string sceneName) => ActiveSceneName = sceneName;
+        internal static void OnSceneLoaded(string sceneName)
+        {
+            ActiveSceneName = sceneName;
+            SceneLoadCount++;
+        }
 
         internal static void AddError(string message) => s_errors.Add(message);
 
