@@ -1,6 +1,7 @@
 using System.Linq;
 using _Project.Develop.Runtime.Gameplay.Characters;
 using _Project.Develop.Runtime.Gameplay.Configs;
+using _Project.Develop.Runtime.Utilities.AudioManagement;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,9 @@ namespace Tests
         {
             const string first = "Старая книга учёта жильцов. Страницы пожелтели.";
             _session.Run("look 135 0", "press e");
+            AudioSource sounds = GameSession.Field<AudioSource>(GameSession.Find<AudioService>(), "_soundsSource");
+            Assert.Equal("book_pages", sounds.Played.Last().Clip.name);
+            Assert.True(sounds.Played.Last().OneShot);
             Assert.True(_session.Shows("Книга"));
             Assert.True(_session.Shows(first));
 
