@@ -73,6 +73,7 @@ namespace Tests
             Assert.True(npc.TryAdvanceDialogue());
             Assert.Equal("second", npc.GetCurrentDialogueLine());
             Assert.False(npc.TryAdvanceDialogue());
+            npc.CompleteDialogue();
 
             npc.BeginDialogue();
             Assert.Equal("again", npc.GetCurrentDialogueLine());

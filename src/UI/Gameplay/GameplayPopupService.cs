@@ -22,7 +22,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         private GameplayMenuPopupView _gameplayMenuView;
         private EndDayPopupView _endDayView;
-        private bool _isSwitchingScene;
 
         public GameplayPopupService(
             ViewFactory viewFactory,
@@ -44,9 +43,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         public void ShowGameplayMenu()
         {
-            if (HasGameplayMenu)
-                return;
-
             _gameplayMenuView = _viewFactory.Create<GameplayMenuPopupView>(ViewIDs.GameplayMenuPopupView, _uiRoot.PopupsLayer);
             _presenterFactory.CreateGameplayMenuPopupPresenter(_gameplayMenuView);
             _interactionState.SetGameplayMenuOpen(true);
@@ -55,9 +51,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         public void CloseGameplayMenu()
         {
-            if (HasGameplayMenu == false)
-                return;
-
             _viewFactory.Release(_gameplayMenuView);
             _gameplayMenuView = null;
             _interactionState.SetGameplayMenuOpen(false);
@@ -66,9 +59,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         public void ShowEndDayConfirmation(GameplayDayCycleService dayCycleService)
         {
-            if (_endDayView != null)
-                return;
-
             _endDayView = _viewFactory.Create<EndDayPopupView>(ViewIDs.EndDayPopupView, _uiRoot.PopupsLayer);
             _presenterFactory.CreateEndDayPopupPresenter(_endDayView, dayCycleService);
             LockGameplay();
@@ -76,9 +66,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         public void CloseEndDayConfirmation()
         {
-            if (_endDayView == null)
-                return;
-
             _viewFactory.Release(_endDayView);
             _endDayView = null;
             UnlockGameplay();
@@ -86,10 +73,6 @@ namespace _Project.Develop.Runtime.UI.Gameplay
 
         public void SwitchToMainMenu()
         {
-            if (_isSwitchingScene)
-                return;
-
-            _isSwitchingScene = true;
             _coroutinesPerformer.StartPerform(_sceneSwitcherService.ProcessSwitchTo("MainMenu"));
         }
 

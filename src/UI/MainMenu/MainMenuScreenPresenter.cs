@@ -14,8 +14,6 @@ namespace _Project.Develop.Runtime.UI.MainMenu
         private readonly ICoroutinesPerformer _coroutinesPerformer;
         private readonly DayDataProvider _dayDataProvider;
 
-        private bool _isSwitching;
-
         public MainMenuScreenPresenter(
             MainMenuScreenView view,
             SceneSwitcherService sceneSwitcherService,
@@ -31,11 +29,6 @@ namespace _Project.Develop.Runtime.UI.MainMenu
 
         private void OnPlayClicked()
         {
-            // A second click while the scene loads would start a second switch.
-            if (_isSwitching)
-                return;
-
-            _isSwitching = true;
             int day = _dayDataProvider.CurrentDay;
             _coroutinesPerformer.StartPerform(_sceneSwitcherService.ProcessSwitchTo(
                 "Gameplay",

@@ -51,9 +51,6 @@ namespace _Project.Develop.Runtime.Gameplay.Interactions.InteractableObject.Comp
 
         public void Interact(IInteractor interactor)
         {
-            if (_isOpen)
-                return;
-
             _isOpen = true;
             _isWaitingCancelRelease = false;
             _interactor = interactor;

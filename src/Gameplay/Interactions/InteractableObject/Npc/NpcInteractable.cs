@@ -86,7 +86,6 @@ namespace _Project.Develop.Runtime.Gameplay.Interactions.InteractableObject.Npc
                 return true;
             }
 
-            _hasPlayedDailyLines = true;
             return false;
         }
 
