@@ -11,12 +11,8 @@ namespace UnityEngine
             _direction = direction.normalized;
         }
 
-        public Vector3 origin { get; set; }
+        public Vector3 origin { get; }
 
-        public Vector3 direction
-        {
-            get => _direction;
-            set => _direction = value.normalized;
-        }
+        public Vector3 direction => _direction;
     }
 }
