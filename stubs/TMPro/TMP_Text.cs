@@ -14,14 +14,12 @@ namespace TMPro
 
     public enum TextAlignmentOptions
     {
-        TopLeft,
         Left,
         Center
     }
 
     public enum TextOverflowModes
     {
-        Overflow,
         Ellipsis
     }
 

@@ -1,36 +1,32 @@
 // Stand-in for Unity (not Unity's code): UnityEngine.EventSystems handler interfaces and PointerEventData, written from the game's callers.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
+    public interface IBeginDragHandler
     {
         void OnBeginDrag(PointerEventData eventData);
     }
 
-    public interface IDragHandler : IEventSystemHandler
+    public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
     }
 
-    public interface IEndDragHandler : IEventSystemHandler
+    public interface IEndDragHandler
     {
         void OnEndDrag(PointerEventData eventData);
     }
 
-    public interface IScrollHandler : IEventSystemHandler
+    public interface IScrollHandler
     {
         void OnScroll(PointerEventData eventData);
     }

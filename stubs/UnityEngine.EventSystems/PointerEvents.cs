@@ -85,7 +85,7 @@ namespace UnityEngine.EventSystems
         }
 
         private static bool Send<T>(GameObject target, Vector2 position, Vector2 scrollDelta, Func<T, Action<PointerEventData>> method)
-            where T : class, IEventSystemHandler
+            where T : class
         {
             GameObject handlerObject = FindHandlerObject<T>(target);
             if (handlerObject == null)
@@ -96,14 +96,14 @@ namespace UnityEngine.EventSystems
         }
 
         private static void SendTo<T>(GameObject handlerObject, Vector2 position, Vector2 scrollDelta, Func<T, Action<PointerEventData>> method)
-            where T : class, IEventSystemHandler
+            where T : class
         {
             var eventData = new PointerEventData { position = position, scrollDelta = scrollDelta };
             foreach (T handler in Handlers<T>(handlerObject))
                 method(handler)(eventData);
         }
 
-        private static GameObject FindHandlerObject<T>(GameObject target) where T : class, IEventSystemHandler
+        private static GameObject FindHandlerObject<T>(GameObject target) where T : class
         {
             for (Transform current = target.transform; current != null; current = current.parent)
             {
@@ -115,7 +115,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>A disabled behaviour neither handles events nor counts as a handler.</summary>
-        private static List<T> Handlers<T>(GameObject gameObject) where T : class, IEventSystemHandler
+        private static List<T> Handlers<T>(GameObject gameObject) where T : class
         {
             var handlers = new List<T>();
             foreach (Component component in gameObject.GetComponents<Component>())

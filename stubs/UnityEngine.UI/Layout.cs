@@ -4,18 +4,18 @@ namespace UnityEngine.UI
     /// <summary>Plain holder: children are not arranged by the stand-in.</summary>
     public class VerticalLayoutGroup : MonoBehaviour
     {
-        public RectOffset padding = new RectOffset();
+        public RectOffset padding;
         public float spacing;
-        public bool childControlWidth = true;
-        public bool childControlHeight = true;
-        public bool childForceExpandWidth = true;
-        public bool childForceExpandHeight = true;
+        public bool childControlWidth;
+        public bool childControlHeight;
+        public bool childForceExpandWidth;
+        public bool childForceExpandHeight;
     }
 
     /// <summary>Plain holder.</summary>
     public class LayoutElement : MonoBehaviour
     {
-        public float preferredHeight = -1f;
+        public float preferredHeight;
     }
 
     public static class LayoutRebuilder

@@ -3,25 +3,18 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    /// <summary>Asset data names the value and size by their fields, "_value" and "_size".</summary>
     public class Scrollbar : Selectable
     {
         public enum Direction
         {
-            LeftToRight,
             BottomToTop
-        }
-
-        public class ScrollEvent : UnityEvent<float>
-        {
         }
 
         public RectTransform handleRect;
         public Direction direction;
-        public ScrollEvent onValueChanged = new ScrollEvent();
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
-        [SerializeField] private float _value;
-        [SerializeField] private float _size = 0.2f;
+        private float _value;
 
         /// <summary>Clamped to 0..1; a change raises onValueChanged.</summary>
         public float value
@@ -40,8 +33,7 @@ namespace UnityEngine.UI
 
         public float size
         {
-            get => _size;
-            set => _size = Mathf.Clamp01(value);
+            set { }
         }
 
         public void SetValueWithoutNotify(float input)
@@ -63,6 +55,6 @@ namespace UnityEngine.UI
         public Scrollbar verticalScrollbar;
         public ScrollbarVisibility verticalScrollbarVisibility;
         public float verticalScrollbarSpacing;
-        public float scrollSensitivity = 1f;
+        public float scrollSensitivity;
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { set { } }
 
         /// Host: set by the host before the first frame.
         public static string persistentDataPath { get; set; } = "";

@@ -3,12 +3,10 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
@@ -16,7 +14,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class TextAreaAttribute : Attribute
     {
         public TextAreaAttribute()
@@ -28,7 +25,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string fileName { get; set; }
@@ -36,7 +32,6 @@ namespace UnityEngine
     }
 
     /// <summary>AddComponent adds the listed types first when the object has none of them.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
         internal readonly Type[] Types;
@@ -61,15 +56,13 @@ namespace UnityEngine
 
     public enum FindObjectsSortMode
     {
-        None,
-        InstanceID
+        None
     }
 
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
@@ -80,7 +73,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static int vSyncCount { get; set; }
+        public static int vSyncCount { set { } }
     }
 
     public static class Screen
