@@ -1,6 +1,6 @@
 // Stand-in for Unity (not Unity's code): the loader of Resources assets and scenes from the stand-in's JSON format, written for the game's callers.
 //
-// Asset format (JSON; // comments and trailing commas allowed)
+// Asset format (JSON; // comments allowed)
 // - Resources.Load("A/B") reads <Host.ResourcesPath>/A/B.json once (later loads give the same asset);
 //   scene "Name" is <Host.ScenesPath>/Name.json.
 // - A data asset (ScriptableObject, or any other non-component Object type):
@@ -12,21 +12,20 @@
 //               "anchoredPosition": [0, 0] }   (present => the transform is a RectTransform; the values shown
 //               are the defaults of a missing key; "offsetMin"/"offsetMax" may be given too, after those),
 //     "components": [ { "$type": "Camera", "<member>": value, ... } ], "children": [ node, ... ] }
-//   A component listed for a type that RequireComponent already added fills that one in instead of adding
-//   a second. "enabled": false disables a Behaviour.
+//   "enabled": false disables a Behaviour.
 // - Members, by name: serialized fields (public or [SerializeField]; a [field: SerializeField] property by
 //   its property name) or else a public settable property (such as "enabled", or "name" of an inline asset).
-// - Values: numbers, strings, bools, null; enums by name ("Holdable"); vectors, quaternions and colors as
-//   arrays of their components ([x, y], [x, y, z], [x, y, z, w], [r, g, b, a]); arrays and List<T> as JSON
-//   arrays; a [Serializable] class or struct as a JSON object of its members (no "$type").
+// - Values: numbers, strings, bools; enums by name ("Holdable"); vectors, quaternions and colors as
+//   arrays of their components ([x, y], [x, y, z], [x, y, z, w], [r, g, b, a]); arrays as JSON arrays;
+//   a [Serializable] class or struct as a JSON object of its members (no "$type").
 // - Object references as strings: "#" = the file's root node, "#A/B" = the node at path A/B under the root
 //   (in a scene the first name picks the root: "#RootName/Child"); the member's type picks the GameObject,
 //   the Transform or the component on that node. "@Some/Path" = another Resources asset (loaded as the
 //   member's type). An inline placeholder asset is an object with "$type":
 //   { "$type": "AudioClip", "name": "door", "length": 0.5 }.
 // - UnityEvent members: { "calls": [ { "target": "#Path/To/Node", "type": "ToggleAudiuButton",
-//   "method": "ToggleAudio" } ] } = persistent calls ("type" names the component on the node, or GameObject).
-// - "$type" names: a simple class name unique among the stand-in and the assemblies that use it, or a full name.
+//   "method": "ToggleAudio" } ] } = persistent calls ("type" names the component on the node).
+// - "$type" names: a simple class name unique among the stand-in and the loaded assemblies that use it.
 // Any member, node key, path or type that does not resolve throws, naming the file.
 using System;
 using System.Collections;
@@ -49,7 +48,6 @@ namespace UnityEngine
         private readonly bool _isScene;
         private readonly List<GameObject> _roots = new();
         private readonly List<(object Target, JsonElement Data)> _pending = new();
-        private readonly HashSet<Component> _claimed = new();
 
         private AssetLoader(string file, bool isScene)
         {
@@ -102,7 +100,7 @@ namespace UnityEngine
         /// <summary>Builds the objects as assets (not live), then sets the members, so references may point anywhere in the file.</summary>
         private T Build<T>(Func<JsonElement, T> build)
         {
-            var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip };
             using JsonDocument document = JsonDocument.Parse(File.ReadAllText(_file), options);
             GameObject.BuildDepth++;
             try
@@ -147,10 +145,7 @@ namespace UnityEngine
                 foreach (JsonElement data in components.EnumerateArray())
                 {
                     Type type = ResolveType(data.GetProperty("$type").GetString());
-                    Component component = gameObject.Components.FirstOrDefault(c => c.GetType() == type && !_claimed.Contains(c))
-                        ?? gameObject.AddComponent(type);
-                    _claimed.Add(component);
-                    _pending.Add((component, data));
+                    _pending.Add((gameObject.AddComponent(type), data));
                 }
             }
 
@@ -189,9 +184,6 @@ namespace UnityEngine
         private object Convert(Type type, JsonElement value, object existing)
         {
             JsonValueKind kind = value.ValueKind;
-            if (kind == JsonValueKind.Null)
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-
             if (typeof(UnityEventBase).IsAssignableFrom(type))
                 return ConvertEvent(existing as UnityEventBase ?? (UnityEventBase)Serialized.Create(type), value);
 
@@ -215,19 +207,19 @@ namespace UnityEngine
                 return type == typeof(string) ? value.GetString() : value.GetBoolean();
 
             if (type.IsEnum)
-                return kind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt64());
+                return Enum.Parse(type, value.GetString());
 
             if (type.IsPrimitive)
                 return System.Convert.ChangeType(value.GetDouble(), type, CultureInfo.InvariantCulture);
 
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (type.IsArray)
             {
-                Type elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                Type elementType = type.GetElementType();
                 var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elementType));
                 foreach (JsonElement item in value.EnumerateArray())
                     items.Add(Convert(elementType, item, null));
 
-                return type.IsArray ? items.GetType().GetMethod("ToArray").Invoke(items, null) : items;
+                return items.GetType().GetMethod("ToArray").Invoke(items, null);
             }
 
             // A vector, quaternion or color: the struct's constructor taking as many floats as the array has.
@@ -243,7 +235,7 @@ namespace UnityEngine
             {
                 var target = (GameObject)ResolveReference(call.GetProperty("target").GetString(), typeof(GameObject));
                 Type type = ResolveType(call.GetProperty("type").GetString());
-                Object component = type == typeof(GameObject) ? target : target.GetComponent(type);
+                Component component = target.GetComponent(type);
                 unityEvent.AddPersistentCall(component ?? throw Error(target.name + " has no " + type.Name),
                     call.GetProperty("method").GetString());
             }
@@ -281,41 +273,23 @@ namespace UnityEngine
 
         private Type ResolveType(string name)
         {
-            if (s_types == null || !s_types.ContainsKey(name))
-                s_types = BuildTypeMap();
-
+            s_types ??= BuildTypeMap();
             return !s_types.TryGetValue(name, out Type type) ? throw Error("unknown type " + name)
-                : type ?? throw Error("ambiguous type name " + name + ": use the full name");
+                : type ?? throw Error("ambiguous type name " + name);
         }
 
-        /// <summary>Types of the stand-in and of the assemblies that reference it (the game, the host), by simple and full name.</summary>
+        /// <summary>Types of the stand-in and of the loaded assemblies that reference it (the game, which the host loads first; the host), by simple name.</summary>
         private static Dictionary<string, Type> BuildTypeMap()
         {
             string standIn = typeof(Object).Assembly.GetName().Name;
-            var assemblies = AppDomain.CurrentDomain.GetAssemblies().ToList();
             var map = new Dictionary<string, Type>();
-            for (int i = 0; i < assemblies.Count; i++)
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                AssemblyName[] references = assemblies[i].GetReferencedAssemblies();
-                if (assemblies[i].GetName().Name != standIn && references.All(reference => reference.Name != standIn))
+                if (assembly.GetName().Name != standIn && assembly.GetReferencedAssemblies().All(reference => reference.Name != standIn))
                     continue;
 
-                foreach (AssemblyName reference in references.Where(r => assemblies.All(known => known.GetName().Name != r.Name)))
-                {
-                    try
-                    {
-                        assemblies.Add(Assembly.Load(reference));
-                    }
-                    catch (IOException)
-                    {
-                    }
-                }
-
-                foreach (Type type in assemblies[i].GetTypes().Where(type => !type.Name.Contains('<')))
-                {
-                    map[type.FullName] = type;
+                foreach (Type type in assembly.GetTypes().Where(type => !type.Name.Contains('<')))
                     map[type.Name] = map.TryGetValue(type.Name, out Type other) && other != type ? null : type;
-                }
             }
 
             return map;
