@@ -32,17 +32,17 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        /// <summary>Calls whose target is alive; a method with a parameter gets the event's argument.</summary>
-        protected void InvokePersistent(object[] arguments)
+        /// <summary>Calls whose target is alive, to methods without parameters.</summary>
+        protected void InvokePersistent()
         {
             foreach ((Object target, string name) in _persistentCalls.ToArray())
             {
                 MethodInfo method = target == null ? null : target.GetType()
                     .GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(candidate => candidate.Name == name && candidate.GetParameters().Length <= arguments.Length);
+                    .FirstOrDefault(candidate => candidate.Name == name && candidate.GetParameters().Length == 0);
                 try
                 {
-                    method?.Invoke(target, method.GetParameters().Length == 0 ? null : arguments);
+                    method?.Invoke(target, null);
                 }
                 catch (TargetInvocationException exception) when (exception.InnerException != null)
                 {
@@ -66,7 +66,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            InvokePersistent(Array.Empty<object>());
+            InvokePersistent();
             foreach (UnityAction listener in _listeners.ToArray())
                 listener();
         }
@@ -81,11 +81,9 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
 
-        public void RemoveAllListeners() => _listeners.Clear();
-
         public void Invoke(T0 arg0)
         {
-            InvokePersistent(new object[] { arg0 });
+            InvokePersistent();
             foreach (UnityAction<T0> listener in _listeners.ToArray())
                 listener(arg0);
         }

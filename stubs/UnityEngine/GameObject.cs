@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -21,10 +20,6 @@ namespace UnityEngine
         internal bool ActiveSelfField = true;
         internal bool IsLive;
         internal bool KeepOnLoad;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -64,29 +59,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type componentType) => AddComponentInternal(componentType, true);
-
-        internal Component AddComponentInternal(Type type, bool addRequired)
+        public Component AddComponent(Type componentType)
         {
-            if (typeof(RectTransform).IsAssignableFrom(type))
-                return transform as RectTransform ?? ReplaceTransform();
+            if (componentType == typeof(RectTransform))
+                return ReplaceTransform();
 
-            if (type == typeof(Transform))
-                return transform;
-
-            if (addRequired)
-            {
-                foreach (RequireComponent require in type.GetCustomAttributes<RequireComponent>(true))
-                {
-                    foreach (Type required in require.Types)
-                    {
-                        if (GetComponent(required) == null)
-                            AddComponent(required);
-                    }
-                }
-            }
-
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = (Component)Activator.CreateInstance(componentType, true);
             component.Attach(this);
             Components.Add(component);
             if (IsLive)
@@ -137,11 +115,11 @@ namespace UnityEngine
             Lifecycle.Tree(this).Where(gameObject => includeInactive || gameObject.activeInHierarchy)
                 .SelectMany(gameObject => gameObject.GetComponents<T>()).ToArray();
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
+        public T GetComponentInParent<T>()
         {
             for (Transform current = transform; current != null; current = current.parent)
             {
-                if (!includeInactive && !current.gameObject.activeInHierarchy)
+                if (!current.gameObject.activeInHierarchy)
                     continue;
 
                 T found = current.gameObject.GetComponent<T>();

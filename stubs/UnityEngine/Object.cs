@@ -1,6 +1,5 @@
 // Stand-in for Unity (not Unity's code): UnityEngine.Object (fake null, Instantiate, Destroy, DontDestroyOnLoad, Find*), written from the game's callers.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -26,8 +25,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object obj) => !IsNull(obj);
-
         public override bool Equals(object other) => other is Object obj ? this == obj : other == null && IsDestroyed;
 
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
@@ -36,15 +33,16 @@ namespace UnityEngine
 
         private static bool IsNull(Object obj) => ReferenceEquals(obj, null) || obj.IsDestroyed;
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
 
+        /// <summary>The copy keeps its local pose under the parent: the game passes worldPositionStays false only.</summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            Clone(original, parent, worldPositionStays, null);
+            Clone(original, parent, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Clone(original, null, false, (position, rotation));
+            Clone(original, null, (position, rotation));
 
         /// <summary>Deferred: the object goes at the end of the frame (Host.Step).</summary>
         public static void Destroy(Object obj)
@@ -75,9 +73,6 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive) where T : Object =>
             Find<T>(findObjectsInactive).ToArray();
 
-        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object =>
-            Find<T>(FindObjectsInactive.Exclude).ToArray();
-
         public static T FindFirstObjectByType<T>(FindObjectsInactive findObjectsInactive) where T : Object
         {
             List<T> found = Find<T>(findObjectsInactive);
@@ -102,9 +97,9 @@ namespace UnityEngine
 
         /// <summary>
         /// Copies the hierarchy with its serialized state, references inside it pointing
-        /// at the copies. The copy goes live (Awake, OnEnable) unless put under an asset.
+        /// at the copies. The copy goes live (Awake, OnEnable).
         /// </summary>
-        private static T Clone<T>(T original, Transform parent, bool worldPositionStays, (Vector3, Quaternion)? pose)
+        private static T Clone<T>(T original, Transform parent, (Vector3, Quaternion)? pose)
             where T : Object
         {
             if (original == null)
@@ -134,14 +129,13 @@ namespace UnityEngine
             root.name = source.name + "(Clone)";
             if (pose != null)
                 root.transform.SetPositionAndRotation(pose.Value.Item1, pose.Value.Item2);
-            else if (parent == null || worldPositionStays)
+            else if (parent == null)
                 root.transform.SetPositionAndRotation(source.transform.position, source.transform.rotation);
 
             if (parent != null)
-                root.transform.SetParent(parent, worldPositionStays);
+                root.transform.SetParent(parent, false);
 
-            if (parent == null || parent.gameObject.IsLive)
-                Lifecycle.MakeLive(root);
+            Lifecycle.MakeLive(root);
 
             return (T)map[original];
         }
@@ -161,7 +155,7 @@ namespace UnityEngine
                 if (component is Transform)
                     continue;
 
-                Component copied = copy.AddComponentInternal(component.GetType(), false);
+                Component copied = copy.AddComponent(component.GetType());
                 map[component] = copied;
                 pairs.Add((component, copied));
             }
@@ -177,8 +171,8 @@ namespace UnityEngine
     /// The serialized-member rule shared by Instantiate and the asset loader: public (not readonly) and
     /// [SerializeField] fields (so a [field: SerializeField] property's backing field), not [NonSerialized],
     /// not delegates, declared below the engine base classes. Copied values: primitives, strings, structs,
-    /// Object references, UnityEvents, arrays, List&lt;T&gt; and [Serializable] classes; a field holding
-    /// anything else keeps what the copy's constructor gave it.
+    /// Object references, UnityEvents and arrays of those; a field holding anything else keeps what the
+    /// copy's constructor gave it, an array element holding anything else becomes null.
     /// </summary>
     internal static class Serialized
     {
@@ -220,17 +214,17 @@ namespace UnityEngine
         public static FieldInfo Find(Type type, string name) =>
             Fields(type).Find(field => field.Name == name || field.Name == "<" + name + ">k__BackingField");
 
-        public static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)
+        public static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo field in Fields(from.GetType()))
             {
-                object value = CopyValue(field.GetValue(from), map, depth);
+                object value = CopyValue(field.GetValue(from), map);
                 if (value != s_skip)
                     field.SetValue(to, value);
             }
         }
 
-        private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
         {
             Type type = value?.GetType();
             if (value is Object obj)
@@ -242,33 +236,16 @@ namespace UnityEngine
             if (value == null || type.IsValueType || value is string)
                 return value;
 
-            if (depth > 10)
-                return s_skip;
-
             if (value is Array array)
             {
                 Array copy = Array.CreateInstance(type.GetElementType(), array.Length);
                 for (int i = 0; i < array.Length; i++)
-                    copy.SetValue(Unskip(CopyValue(array.GetValue(i), map, depth + 1)), i);
+                    copy.SetValue(Unskip(CopyValue(array.GetValue(i), map)), i);
 
                 return copy;
             }
 
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in (IList)value)
-                    copy.Add(Unskip(CopyValue(item, map, depth + 1)));
-
-                return copy;
-            }
-
-            if (!type.IsDefined(typeof(SerializableAttribute), false))
-                return s_skip;
-
-            object instance = Create(type);
-            CopyFields(value, instance, map, depth + 1);
-            return instance;
+            return s_skip;
         }
 
         private static object Unskip(object value) => value == s_skip ? null : value;
