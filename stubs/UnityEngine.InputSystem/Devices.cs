@@ -23,10 +23,6 @@ namespace UnityEngine.InputSystem.Controls
         }
     }
 
-    public class KeyControl : ButtonControl
-    {
-    }
-
     public class Vector2Control
     {
         internal Vector2 value;
@@ -39,7 +35,6 @@ namespace UnityEngine.InputSystem
 {
     public enum Key
     {
-        None,
         A,
         D,
         E,
@@ -50,17 +45,17 @@ namespace UnityEngine.InputSystem
 
     public class Keyboard
     {
-        private readonly Dictionary<Key, KeyControl> _keys = new Dictionary<Key, KeyControl>();
+        private readonly Dictionary<Key, ButtonControl> _keys = new Dictionary<Key, ButtonControl>();
 
         public static Keyboard current { get; } = new Keyboard();
 
-        public KeyControl this[Key key]
+        public ButtonControl this[Key key]
         {
             get
             {
-                if (!_keys.TryGetValue(key, out KeyControl control))
+                if (!_keys.TryGetValue(key, out ButtonControl control))
                 {
-                    control = new KeyControl();
+                    control = new ButtonControl();
                     _keys.Add(key, control);
                 }
 
@@ -73,7 +68,7 @@ namespace UnityEngine.InputSystem
 
         internal void BeginFrame()
         {
-            foreach (KeyControl control in _keys.Values)
+            foreach (ButtonControl control in _keys.Values)
                 control.BeginFrame();
         }
 
@@ -107,21 +102,6 @@ namespace UnityEngine.InputSystem
             delta.value = _hostDelta;
             _hostDelta = Vector2.zero;
             leftButton.BeginFrame();
-        }
-    }
-
-    /// <summary>
-    /// BeginFrame makes what the host set this frame's state (input set between steps shows in the
-    /// next step) and keeps the previous one for wasPressedThisFrame; it all stays readable until the
-    /// next BeginFrame.
-    /// </summary>
-    public static class InputSystemState
-    {
-        /// <summary>Host-internal: called by Host.Step before anything reads input.</summary>
-        public static void BeginFrame()
-        {
-            Keyboard.current.BeginFrame();
-            Mouse.current.BeginFrame();
         }
     }
 }

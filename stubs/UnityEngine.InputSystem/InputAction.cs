@@ -11,29 +11,23 @@ namespace UnityEngine.InputSystem
     }
 
     /// <summary>
-    /// Bindings: "&lt;Keyboard&gt;/w" (any Key by name), "&lt;Mouse&gt;/delta", "&lt;Mouse&gt;/position",
-    /// "&lt;Mouse&gt;/leftButton", and the "2DVector" composite (parts Up, Down, Left, Right, normalized
-    /// as the digital default). A path that names no such control reads nothing, as an unmatched
-    /// binding does. With several bindings the strongest one wins. A disabled action reads default.
+    /// One binding: "&lt;Keyboard&gt;/w" (any Key by name), "&lt;Mouse&gt;/delta", or the "2DVector"
+    /// composite (parts Up, Down, Left, Right, normalized as the digital default). A path that names no
+    /// such control reads nothing, as an unmatched binding does. A disabled action reads default.
     /// </summary>
-    public class InputAction : IDisposable
+    public class InputAction
     {
         private const float PressPoint = 0.5f;
 
-        private readonly List<Func<Vector2>> _bindings = new List<Func<Vector2>>();
+        private Func<Vector2> _binding;
 
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
         {
             if (!string.IsNullOrEmpty(binding))
-                AddBinding(binding);
+                _binding = ResolveControl(binding);
         }
 
         public bool enabled { get; private set; }
-
-        public void AddBinding(string path)
-        {
-            _bindings.Add(ResolveControl(path));
-        }
 
         public CompositeSyntax AddCompositeBinding(string composite)
         {
@@ -41,7 +35,7 @@ namespace UnityEngine.InputSystem
                 throw new NotSupportedException("Only the 2DVector composite is supported: " + composite);
 
             var parts = new Vector2Composite();
-            _bindings.Add(parts.Read);
+            _binding = parts.Read;
             return new CompositeSyntax(parts);
         }
 
@@ -51,61 +45,34 @@ namespace UnityEngine.InputSystem
 
         public void Dispose() => Disable();
 
-        /// <summary>Vector2 reads the strongest binding's vector; float reads its magnitude (1 or 0 for a button).</summary>
+        /// <summary>Vector2 reads the binding's vector; no other type can be read.</summary>
         public T ReadValue<T>() where T : struct
         {
-            Vector2 value = Strongest();
+            Vector2 value = Read();
             if (typeof(T) == typeof(Vector2))
                 return (T)(object)value;
-
-            if (typeof(T) == typeof(float))
-                return (T)(object)Magnitude(value);
 
             throw new InvalidOperationException("Cannot read value of type " + typeof(T).Name);
         }
 
-        public bool IsPressed() => Magnitude(Strongest()) >= PressPoint;
+        public bool IsPressed() => Magnitude(Read()) >= PressPoint;
 
-        private Vector2 Strongest()
-        {
-            Vector2 strongest = Vector2.zero;
-            if (!enabled)
-                return strongest;
-
-            foreach (Func<Vector2> binding in _bindings)
-            {
-                Vector2 value = binding();
-                if (Magnitude(value) > Magnitude(strongest))
-                    strongest = value;
-            }
-
-            return strongest;
-        }
+        private Vector2 Read() => enabled && _binding != null ? _binding() : Vector2.zero;
 
         private static float Magnitude(Vector2 value) => (float)Math.Sqrt(value.x * value.x + value.y * value.y);
 
-        /// <summary>A button reads as (1, 0) while pressed.</summary>
+        /// <summary>A key reads as (1, 0) while pressed.</summary>
         private static Func<Vector2> ResolveControl(string path)
         {
             int slash = path.IndexOf('/');
             string device = slash > 0 ? path.Substring(0, slash).Trim('<', '>') : string.Empty;
             string control = slash > 0 ? path.Substring(slash + 1) : path;
 
-            if (device == "Keyboard" && Enum.TryParse(control, true, out Key key) && key != Key.None)
+            if (device == "Keyboard" && Enum.TryParse(control, true, out Key key))
                 return () => Keyboard.current[key].isPressed ? new Vector2(1f, 0f) : Vector2.zero;
 
-            if (device == "Mouse")
-            {
-                switch (control.ToLowerInvariant())
-                {
-                    case "delta":
-                        return () => Mouse.current.delta.ReadValue();
-                    case "position":
-                        return () => Mouse.current.position.ReadValue();
-                    case "leftbutton":
-                        return () => Mouse.current.leftButton.isPressed ? new Vector2(1f, 0f) : Vector2.zero;
-                }
-            }
+            if (device == "Mouse" && string.Equals(control, "delta", StringComparison.OrdinalIgnoreCase))
+                return () => Mouse.current.delta.ReadValue();
 
             return () => Vector2.zero;
         }
@@ -128,8 +95,8 @@ namespace UnityEngine.InputSystem
 
         internal class Vector2Composite
         {
-            private readonly Dictionary<string, List<Func<Vector2>>> _parts =
-                new Dictionary<string, List<Func<Vector2>>>(StringComparer.OrdinalIgnoreCase);
+            private readonly Dictionary<string, Func<Vector2>> _parts =
+                new Dictionary<string, Func<Vector2>>(StringComparer.OrdinalIgnoreCase);
 
             public void Add(string part, Func<Vector2> control)
             {
@@ -139,13 +106,7 @@ namespace UnityEngine.InputSystem
                                       part.Equals("Right", StringComparison.OrdinalIgnoreCase)))
                     throw new ArgumentException("Unknown 2DVector part: " + part);
 
-                if (!_parts.TryGetValue(part, out List<Func<Vector2>> controls))
-                {
-                    controls = new List<Func<Vector2>>();
-                    _parts.Add(part, controls);
-                }
-
-                controls.Add(control);
+                _parts[part] = control;
             }
 
             public Vector2 Read()
@@ -156,19 +117,8 @@ namespace UnityEngine.InputSystem
                 return length > 1f ? new Vector2(x / length, y / length) : new Vector2(x, y);
             }
 
-            private float Part(string part)
-            {
-                if (!_parts.TryGetValue(part, out List<Func<Vector2>> controls))
-                    return 0f;
-
-                foreach (Func<Vector2> control in controls)
-                {
-                    if (Magnitude(control()) >= PressPoint)
-                        return 1f;
-                }
-
-                return 0f;
-            }
+            private float Part(string part) =>
+                _parts.TryGetValue(part, out Func<Vector2> control) && Magnitude(control()) >= PressPoint ? 1f : 0f;
         }
     }
 }

@@ -41,7 +41,8 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            InputSystemState.BeginFrame();
+            Keyboard.current.BeginFrame();
+            Mouse.current.BeginFrame();
             PlayableGraph.AdvanceAll(deltaTime);
             Lifecycle.RunFrameMessage(Lifecycle.Start);
             Lifecycle.RunFrameMessage(Lifecycle.Update);
