@@ -1,14 +1,10 @@
-// Stand-in for Unity (not Unity's code): Coroutine, YieldInstruction, WaitForSeconds and AsyncOperation, written from the game's callers.
+// Stand-in for Unity (not Unity's code): Coroutine, WaitForSeconds and AsyncOperation, written from the game's callers.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float Seconds;
 
@@ -19,17 +15,17 @@ namespace UnityEngine
     }
 
     /// <summary>Done once the operation (a scene load) has finished, on a later frame than it began.</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
     }
 
     /// <summary>
     /// A running routine: a stack of IEnumerators (a yielded IEnumerator runs nested, and its caller goes
-    /// on as soon as it ends). Yields: null (next frame), WaitForSeconds, Coroutine, AsyncOperation;
+    /// on as soon as it ends). Yields: null (next frame), WaitForSeconds, AsyncOperation;
     /// anything else waits one frame.
     /// </summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         private static readonly List<Coroutine> s_running = new();
 
@@ -73,7 +69,6 @@ namespace UnityEngine
         private bool IsReady() => _wait switch
         {
             WaitForSeconds => Time.time + 1e-4f >= _resumeTime,
-            Coroutine other => other._isDone,
             AsyncOperation operation => operation.isDone,
             _ => true
         };
