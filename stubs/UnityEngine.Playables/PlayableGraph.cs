@@ -8,7 +8,7 @@ namespace UnityEngine.Playables
         GameTime = 1
     }
 
-    /// <summary>A handle; the default value is not valid. While playing, its clip playables advance with game time.</summary>
+    /// <summary>A handle; the default value is not valid. Its clip playables advance with game time (the game plays each graph as it builds it).</summary>
     public struct PlayableGraph
     {
         private static readonly List<GraphState> _live = new List<GraphState>();
@@ -22,9 +22,9 @@ namespace UnityEngine.Playables
             return new PlayableGraph { State = state };
         }
 
-        public void SetTimeUpdateMode(DirectorUpdateMode mode) => Check().Mode = mode;
+        public void SetTimeUpdateMode(DirectorUpdateMode mode) => Check();
 
-        public void Play() => Check().Playing = true;
+        public void Play() => Check();
 
         public bool IsValid() => State != null && State.Valid;
 
@@ -32,7 +32,6 @@ namespace UnityEngine.Playables
         {
             GraphState state = Check();
             state.Valid = false;
-            state.Playing = false;
             _live.Remove(state);
         }
 
@@ -41,11 +40,6 @@ namespace UnityEngine.Playables
         {
             foreach (GraphState graph in _live.ToArray())
             {
-                if (!graph.Playing || graph.Mode != DirectorUpdateMode.GameTime)
-                {
-                    continue;
-                }
-
                 foreach (ClipPlayableState clip in graph.Clips)
                 {
                     clip.Time += deltaTime;
@@ -60,8 +54,6 @@ namespace UnityEngine.Playables
     internal sealed class GraphState
     {
         public bool Valid { get; set; } = true;
-        public bool Playing { get; set; }
-        public DirectorUpdateMode Mode { get; set; } = DirectorUpdateMode.GameTime;
         public List<ClipPlayableState> Clips { get; } = new List<ClipPlayableState>();
     }
 

@@ -6,37 +6,25 @@ using UnityEngine.Audio;
 namespace UnityEngine
 {
     /// <summary>
-    /// Play starts the clip (from Awake/OnEnable too when playOnAwake); it plays until Stop, until the
-    /// source is disabled, or, when not looping, for the clip's length at its pitch. PlayOneShot only
-    /// records. A copy made by Instantiate starts with no record.
+    /// Play starts the clip; it plays until Stop or until the source is disabled (the game reads
+    /// isPlaying of looping sources only). PlayOneShot only records. A copy made by Instantiate starts
+    /// with no record.
     /// </summary>
     public class AudioSource : Behaviour
     {
         [NonSerialized] private readonly List<PlayedSound> _played = new List<PlayedSound>();
         [NonSerialized] private bool _playing;
-        [NonSerialized] private float _startTime;
 
         public AudioClip clip;
         public bool loop;
         public float pitch = 1f;
-        public bool playOnAwake = true;
+        public bool playOnAwake;
         public AudioMixerGroup outputAudioMixerGroup;
 
         /// <summary>Host: every Play and PlayOneShot, in order.</summary>
         public IReadOnlyList<PlayedSound> Played => _played;
 
-        public bool isPlaying
-        {
-            get
-            {
-                if (!_playing || clip == null || !isActiveAndEnabled)
-                {
-                    return false;
-                }
-
-                return loop || Time.time - _startTime < clip.length / Math.Max(Math.Abs(pitch), 0.01f);
-            }
-        }
+        public bool isPlaying => _playing && clip != null && isActiveAndEnabled;
 
         public void Play()
         {
@@ -46,7 +34,6 @@ namespace UnityEngine
             }
 
             _playing = true;
-            _startTime = Time.time;
             _played.Add(new PlayedSound(clip, pitch, false));
         }
 
@@ -57,14 +44,6 @@ namespace UnityEngine
             if (clip != null)
             {
                 _played.Add(new PlayedSound(clip, pitch, true));
-            }
-        }
-
-        private void OnEnable()
-        {
-            if (playOnAwake && !_playing)
-            {
-                Play();
             }
         }
 
