@@ -44,8 +44,7 @@ namespace UnityEngine
 
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     public enum FindObjectsInactive

@@ -42,11 +42,7 @@ namespace UnityEngine
             set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => _localRotation.eulerAngles;
-            set => _localRotation = Quaternion.Euler(value);
-        }
+        public Vector3 localEulerAngles => _localRotation.eulerAngles;
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
@@ -58,13 +54,8 @@ namespace UnityEngine
             this.rotation = rotation;
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.World)
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            else
-                _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-        }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo) =>
+            rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 
         public Transform GetChild(int index) => _children[index];
 
@@ -78,8 +69,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
 
         /// <summary>Keeps the world pose when worldPositionStays, else the local one.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -111,7 +100,7 @@ namespace UnityEngine
             _localRotation = other._localRotation;
         }
 
-        /// <summary>Takes over a replaced transform's parent, sibling index, children and pose.</summary>
+        /// <summary>Takes over a replaced transform's parent, sibling index and pose (it is a fresh GameObject's, without children).</summary>
         internal void TakePlaceOf(Transform old)
         {
             CopyPoseFrom(old);
@@ -119,13 +108,6 @@ namespace UnityEngine
             if (_parent != null)
                 _parent._children[_parent._children.IndexOf(old)] = this;
 
-            foreach (Transform child in old._children)
-            {
-                child._parent = this;
-                _children.Add(child);
-            }
-
-            old._children.Clear();
             old._parent = null;
         }
     }
