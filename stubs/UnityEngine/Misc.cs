@@ -31,14 +31,11 @@ namespace UnityEngine
         public string menuName { get; set; }
     }
 
-    /// <summary>AddComponent adds the listed types first when the object has none of them.</summary>
+    /// <summary>A marker only: each asset node lists the required components itself.</summary>
     public sealed class RequireComponent : Attribute
     {
-        internal readonly Type[] Types;
-
         public RequireComponent(Type requiredComponent)
         {
-            Types = new[] { requiredComponent };
         }
     }
 
