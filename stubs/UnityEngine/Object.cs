@@ -70,9 +70,6 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode)
             where T : Object => Find<T>(findObjectsInactive).ToArray();
 
-        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive) where T : Object =>
-            Find<T>(findObjectsInactive).ToArray();
-
         public static T FindFirstObjectByType<T>(FindObjectsInactive findObjectsInactive) where T : Object
         {
             List<T> found = Find<T>(findObjectsInactive);

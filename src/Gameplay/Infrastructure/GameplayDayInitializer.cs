@@ -39,20 +39,20 @@ namespace _Project.Develop.Runtime.Gameplay.Infrastructure
             
             // ToArray takes a snapshot before Initialize runs, so objects created during
             // initialization are not configured in this pass.
-            foreach (IDayConfigInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include)
+            foreach (IDayConfigInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None)
                          .OfType<IDayConfigInitializable>().ToArray())
             {
                 initializable.Initialize(dayConfig);
             }
 
-            foreach (IDailyReportServiceInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include)
+            foreach (IDailyReportServiceInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None)
                          .OfType<IDailyReportServiceInitializable>().ToArray())
             {
                 initializable.Initialize(_dailyReportService);
             }
             
             ResidentsConfig residentsConfig = _configsProviderService.GetConfig<ResidentsConfig>();
-            foreach (IResidentsConfigInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include)
+            foreach (IResidentsConfigInitializable initializable in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None)
                          .OfType<IResidentsConfigInitializable>().ToArray())
             {
                 initializable.Initialize(residentsConfig, _dayDataProvider);

@@ -67,7 +67,7 @@ namespace _Project.Develop.Runtime.Gameplay.Lifecycle
 
             _isInitialized = true;
 
-            ComputerInteractable[] computers = Object.FindObjectsByType<ComputerInteractable>(FindObjectsInactive.Include);
+            ComputerInteractable[] computers = Object.FindObjectsByType<ComputerInteractable>(FindObjectsInactive.Include, FindObjectsSortMode.None);
             foreach (ComputerInteractable computer in computers)
             {
                 computer.Initialize(this, _interactionState, _inputService);
