@@ -39,6 +39,9 @@ namespace _Project.Develop.Runtime.Utilities.AudioManagement
             if (audioClip == null)
                 return;
 
+            // Put back to 1 here: the pitched overload leaves its pitch on the source, since
+            // the source's pitch also applies to a one-shot that is still playing.
+            _soundsSource.pitch = 1f;
             _soundsSource.PlayOneShot(audioClip);
         }
 
@@ -51,8 +54,6 @@ namespace _Project.Develop.Runtime.Utilities.AudioManagement
             // With float arguments Random.Range can return either end value.
             _soundsSource.pitch = Random.Range(minimumPitch, maximumPitch);
             _soundsSource.PlayOneShot(audioClip);
-            // Put back to 1 so the plain overload plays at normal pitch.
-            _soundsSource.pitch = 1f;
         }
 
         /// <summary> Вклчить звуки </summary>
