@@ -94,11 +94,13 @@ namespace _Project.Develop.Runtime.Gameplay.Interactions.InteractableObject.Comp
         }
 
         /// <summary>
-        /// Sets only the room id, not the index, so no list row is highlighted by this call.
+        /// Highlights the listed row of that room id, or no row when none is listed.
         /// </summary>
         public void SelectRoom(string roomId)
         {
             _selectedRoomId = roomId;
+            _selectedIndex = _residents.FindIndex(resident => resident.RoomId == roomId);
+            RefreshSelectionVisuals();
             RefreshSubmitButton();
         }
 
