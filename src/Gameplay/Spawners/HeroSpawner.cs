@@ -21,7 +21,7 @@ namespace _Project.Develop.Runtime.Gameplay.Spawners
         private readonly ControllersUpdateService _controllersUpdateService;
         private readonly ResourcesAssetsLoader _resourcesAssetsLoader;
         private readonly ConfigsProviderService _configsProviderService;
-        private readonly IInputService _inputServiceService;
+        private readonly IInputService _inputService;
         private readonly GameplayHudService _hudService;
         private readonly GameplayPopupService _popupService;
         private readonly GameplayDayCycleService _dayCycleService;
@@ -29,7 +29,7 @@ namespace _Project.Develop.Runtime.Gameplay.Spawners
 
         public HeroSpawner(CharactersFactory charactersFactory, ControllersFactory controllersFactory, 
             ControllersUpdateService controllersUpdateService, ResourcesAssetsLoader resourcesAssetsLoader,
-            ConfigsProviderService configsProviderService, IInputService inputServiceService,
+            ConfigsProviderService configsProviderService, IInputService inputService,
             GameplayHudService hudService, GameplayPopupService popupService, GameplayDayCycleService dayCycleService,
             GameplayInteractionState interactionState)
         {
@@ -38,7 +38,7 @@ namespace _Project.Develop.Runtime.Gameplay.Spawners
             _controllersUpdateService = controllersUpdateService;
             _resourcesAssetsLoader = resourcesAssetsLoader;
             _configsProviderService = configsProviderService;
-            _inputServiceService = inputServiceService;
+            _inputService = inputService;
             _hudService = hudService;
             _popupService = popupService;
             _dayCycleService = dayCycleService;
@@ -64,7 +64,7 @@ namespace _Project.Develop.Runtime.Gameplay.Spawners
             // The same character instance fills the first four arguments. The input, HUD, popup,
             // day cycle and interaction state objects are the ones injected into this spawner.
             var playerController = _controllersFactory.CreateFPSPlayerController(characterInstance, characterInstance,
-                characterInstance, characterInstance, _inputServiceService, _hudService, _popupService, _dayCycleService,
+                characterInstance, characterInstance, _inputService, _hudService, _popupService, _dayCycleService,
                 _interactionState);
             
             // The controller is enabled before it is handed to the update service.

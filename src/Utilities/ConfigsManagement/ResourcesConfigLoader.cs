@@ -28,7 +28,7 @@ namespace _Project.Develop.Runtime.Utilities.ConfigsManagement
             _resourcesAssetsLoader = resourcesAssetsLoader;
         }
 
-        public IEnumerator LoadAsync(Action<Dictionary<Type, object>> onConficgLoaded)
+        public IEnumerator LoadAsync(Action<Dictionary<Type, object>> onConfigsLoaded)
         {
             Dictionary<Type, object> loadedConfigs = new Dictionary<Type, object>();
 
@@ -43,7 +43,7 @@ namespace _Project.Develop.Runtime.Utilities.ConfigsManagement
             }
 
             // Called once, only after every entry is loaded.
-            onConficgLoaded?.Invoke(loadedConfigs);
+            onConfigsLoaded?.Invoke(loadedConfigs);
         }
     }
 }

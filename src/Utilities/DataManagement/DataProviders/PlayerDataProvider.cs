@@ -6,7 +6,7 @@ namespace _Project.Develop.Runtime.Utilities.DataManagement.DataProviders
     {
         private readonly ConfigsProviderService _configsProviderService;
 
-        public PlayerDataProvider(ISaveLoadService saveLoadSerivce, ConfigsProviderService configsProviderService) : base(saveLoadSerivce)
+        public PlayerDataProvider(ISaveLoadService saveLoadService, ConfigsProviderService configsProviderService) : base(saveLoadService)
         {
             _configsProviderService = configsProviderService;
         }
