@@ -47,7 +47,7 @@ namespace _Project.Develop.Runtime.Gameplay.Infrastructure
             container.RegisterAsSingle(CreateFinalDayEndingService);
             container.RegisterAsSingle(CreateGameplayAudioInitializer);
             container.RegisterAsSingle(CreateHeroSpawner);
-            container.RegisterAsSingle(CreatePlayerInputService);
+            container.RegisterAsSingle(CreateInputActionsService);
             // Both interfaces resolve the single InputActionsService instance, so reading input
             // and enabling or disabling actions act on the same object.
             container.RegisterAsSingle<IInputService>(c => container.Resolve<InputActionsService>());
@@ -143,7 +143,7 @@ namespace _Project.Develop.Runtime.Gameplay.Infrastructure
 
         private static DailyReportService CreateDailyReportService(DIContainer container) => new();
 
-        private static InputActionsService CreatePlayerInputService(DIContainer container) => new();
+        private static InputActionsService CreateInputActionsService(DIContainer container) => new();
 
         private static ControllersFactory CreateControllersFactory(DIContainer container) => new();
         

@@ -28,9 +28,9 @@ namespace _Project.Develop.Runtime.Meta.Infrastructure
         /// <summary>
         /// Loads and instantiates the menu root prefab from Resources.
         /// </summary>
-        private static MainMenuUIRoot CreateMainMenuUIRoot(DIContainer c)
+        private static MainMenuUIRoot CreateMainMenuUIRoot(DIContainer container)
         {
-            return UnityEngine.Object.Instantiate(c.Resolve<ResourcesAssetsLoader>().Load<MainMenuUIRoot>("UI/MainMenu/MeunMenuUIRoot"));
+            return UnityEngine.Object.Instantiate(container.Resolve<ResourcesAssetsLoader>().Load<MainMenuUIRoot>("UI/MainMenu/MeunMenuUIRoot"));
         }
 
         /// <summary>
@@ -42,9 +42,8 @@ namespace _Project.Develop.Runtime.Meta.Infrastructure
             var root = container.Resolve<MainMenuUIRoot>();
             var mainMenuScreenView = container.Resolve<ViewFactory>().Create<MainMenuScreenView>(ViewIDs.MainMenuScreenView, root.HUDLayer);
             var presentersFactory = container.Resolve<MainMenuPresentersFactory>();
-            var mainMenuScreenPresenter = presentersFactory.CreateMainMenuScreenPresenter(mainMenuScreenView);
 
-            return mainMenuScreenPresenter;
+            return presentersFactory.CreateMainMenuScreenPresenter(mainMenuScreenView);
         }
     }
 }
